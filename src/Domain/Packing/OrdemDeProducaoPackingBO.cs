@@ -163,7 +163,7 @@ namespace Domain.Packing
             foreach (DataTransfer.DTO.FichaTecnicaPackingDTO.ItemDTO item in ficha.Itens)
             {
 
-                var saldoEntrada = repositorio.SaldosDeEstoque.ConsultaSaldoAtual(packing.IdLocalDeArmazenagem.Value, item.Id, null);
+                var saldoEntrada = repositorio.SaldosDeEstoque.ConsultaSaldoAtual(packing.IdLocalDeArmazenagem.Value, item.ItemDeEstoque.Id, null);
 
                 decimal quantidade = Decimal.Round(pallet.Caixas * item.Quantidade, 2);
 

@@ -1,0 +1,8 @@
+namespace DataTransfer.DTO
+{
+    public class PackingHouseDTO
+    {
+        public string Nome { get; set; }
+        public int? IdLocalDeArmazenagem { get; set; }
+    }
+}

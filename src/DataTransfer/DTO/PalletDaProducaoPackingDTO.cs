@@ -1,0 +1,7 @@
+namespace DataTransfer.DTO
+{
+    public class PalletDaProducaoPackingDTO
+    {
+        public int Caixas { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DataTransfer.DTO
+{
+    public class SumarioDeVendasPorAnoDeBalancoDTO
+    {
+        public int IdEmpresa { get; set; }
+        public int IdAnoAgricola { get; set; }
+        public int IdCultura { get; set; }
+        public int AnoDeBalanco { get; set; }
+        public int IdUnidadeDeNegocio { get; set; }
+        public decimal Quantidade { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain.ControleAgricola
+{
+    public class AnoAgricolaBO : BasicBO
+    {
+        public string AnoFormatado { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+namespace Domain
+{
+    public enum ModelField
+    {
+        DataDeLancamento,
+        DataDeReferencia,
+        DataReferencia,
+        Descricao,
+        Detalhes,
+        HorimetroOdometro,
+        IdAnoAgricola,
+        IdCliente,
+        IdFichaTecnica1,
+        IdFichaTecnica2,
+        IdFichaTecnica3,
+        IdFornecedor,
+        IdItemDeImobilizado,
+        IdLavouraDeOrigem,
+        IdManutencao,
+        IdOrigem,
+        IdPackingHouse,
+        IdProduto,
+        IdsNotasFiscaisDeSaida,
+        Item,
+        Leituras,
+        Notas,
+        Origem,
+        Quantidade,
+        Tipo,
+        Unidade,
+        Valor
+    }
+}

@@ -1,0 +1,6 @@
+namespace Domain.Pessoas
+{
+    public class UsuarioBO : BasicBO
+    {
+    }
+}
