@@ -96,6 +96,16 @@ namespace Domain.Tests
         }
 
         [Fact]
+        public void AjusteDeCmvRateadoFechaComAContrapartida()
+        {
+            var ativacao = new AtivacaoDeCustosBO { Repositorio = repositorio, IdAnoAgricola = 1, IdCultura = 2 };
+            var vendas = new[] { 5, 6, 7 }.Select(id => new SumarioDeVendasPorAnoDeBalancoDTO { IdUnidadeDeNegocio = id, Quantidade = 1 });
+
+            Assert.Equal(new (int, int?, decimal?, decimal?)[] { (900, null, null, 100m), (800, 5, 33.33m, null), (800, 6, 33.33m, null), (800, 7, 33.34m, null) },
+                Partidas(ativacao.ContabilizaAjusteDeCmv(100m, vendas.ToList(), new DateTime(2026, 6, 30))));
+        }
+
+        [Fact]
         public void RecusaAnoCulturaOuContasQueFaltam()
         {
             var comando = new ComandoDeAtivacaoDeCustosDTO { IsZerarContasDeCulturasEmFormacao = true };

@@ -149,6 +149,8 @@ namespace Domain.ContabilidadeGerencial
                 throw new Exception("Conta contábil de CMV não atribuída para " + Cultura.Nome + "!");
 
             decimal sumVendas = vendas.Sum(v => v.Quantidade);
+            decimal valorRateado = 0;
+            int vendasRestantes = vendas.Count();
 
             LancamentoContabilBO lancamento = new LancamentoContabilBO
             {
@@ -172,12 +174,15 @@ namespace Domain.ContabilidadeGerencial
 
             foreach (var venda in vendas)
             {
+                decimal valorDaVenda = --vendasRestantes == 0 ? Math.Abs(valor) - valorRateado : decimal.Round(Math.Abs(valor) * venda.Quantidade / sumVendas, 2);
+                valorRateado += valorDaVenda;
+
                 partida = new LancamentoContabilBO.Partida
                 {
                     IdContaContabil = Cultura.IdContaCmv.Value,
                     IdUnidadeDeNegocios = venda.IdUnidadeDeNegocio,
-                    ValorDebito = valor > 0 ? decimal.Round(valor * venda.Quantidade / sumVendas, 2)  : (decimal?)null,
-                    ValorCredito = valor < 0 ? decimal.Round(-valor * venda.Quantidade / sumVendas, 2) : (decimal?)null,
+                    ValorDebito = valor > 0 ? valorDaVenda : (decimal?)null,
+                    ValorCredito = valor < 0 ? valorDaVenda : (decimal?)null,
                 };
 
                 lancamento.AdicionaPartida(partida);
