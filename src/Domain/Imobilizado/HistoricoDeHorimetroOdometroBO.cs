@@ -36,18 +36,18 @@ namespace Domain.Imobilizado
         #region MÉTODOS
         public void Valida(DateTime dataDeReferencia, decimal valor)
         {
-            var validaLeituraAnterior = Leituras.Where(l => l.DataDeReferencia < dataDeReferencia)
+            var leituraAnterior = Leituras.Where(l => l.DataDeReferencia < dataDeReferencia)
                 .OrderByDescending(l => l.DataDeReferencia)
                 .FirstOrDefault();
 
-            if (validaLeituraAnterior != null && valor < validaLeituraAnterior.Valor)
+            if (leituraAnterior != null && valor < leituraAnterior.Valor)
                 throw new Exception($"Leitura de horímetro/odômetro de {Item.CodigoDeFrota} - {Item.Descricao} inconsistente!");
 
-            var validaLeituraPosterior = Leituras.Where(l => l.DataDeReferencia > dataDeReferencia)
+            var leituraPosterior = Leituras.Where(l => l.DataDeReferencia > dataDeReferencia)
                 .OrderBy(l => l.DataDeReferencia)
                 .FirstOrDefault();
 
-            if (validaLeituraPosterior != null && validaLeituraPosterior.Valor > 0 && valor > validaLeituraPosterior.Valor)
+            if (leituraPosterior != null && leituraPosterior.Valor > 0 && valor > leituraPosterior.Valor)
                 throw new Exception($"Leitura de horímetro/odômetro de {Item.CodigoDeFrota} - {Item.Descricao} inconsistente!");
         }
         #endregion
@@ -140,9 +140,9 @@ namespace Domain.Imobilizado
                     NotifyPropertyChanged(ModelField.Valor);
                 }
             }
+            #endregion
         }
 
-        #endregion
         #endregion
     }
 }
