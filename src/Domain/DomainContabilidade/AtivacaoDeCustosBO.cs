@@ -235,13 +235,13 @@ namespace Domain.ContabilidadeGerencial
 
             return lancamento;
         }
-        public MovimentoDeEstoqueBO CriaMovimentoDeAjusteFinanceiroDeEstoque(SaldoEmEstoquePorAnoDeBalancoDTO saldoDeEstoque, int idUsuario, decimal valor, DateTime dataDeReerencia)
+        public MovimentoDeEstoqueBO CriaMovimentoDeAjusteFinanceiroDeEstoque(SaldoEmEstoquePorAnoDeBalancoDTO saldoDeEstoque, int idUsuario, decimal valor, DateTime dataDeReferencia)
         {
             MovimentoDeEstoqueBO movimento = new MovimentoDeEstoqueBO
             {
                 CustoMedio = 0,
                 DataEHora = DateTime.Now,
-                DataReferencia = dataDeReerencia,
+                DataReferencia = dataDeReferencia,
                 Historico = $"AJUSTE DE CUSTO MÉDIO DE {Cultura.Nome} - {AnoAgricola.AnoFormatado} (ATIVAÇÃO DOS CUSTOS)",
                 IdItem = saldoDeEstoque.IdItem,
                 IdLocal = saldoDeEstoque.IdLocal,

@@ -93,9 +93,9 @@ namespace Domain.ContabilidadeGerencial
             int mesInicialDoAnoAgricola = repositorio.ParametrosDeSistema.ValorDeParametroAsInt("MES_INICIAL_DO_ANO_AGRICOLA");
             int mesFinalDoAnoAgricola = mesInicialDoAnoAgricola <= 1 ? 12 : mesInicialDoAnoAgricola - 1;
 
-            Dictionary<int, SumarioDeProducaoPorAnoDeBalancoDTO> idsDeSumarioDeProducao = sumariosDeProducao.ToDictionary(p => p.AnoDeBalanco);
-            ILookup<int, SumarioDeVendasPorAnoDeBalancoDTO> idsDeSumarioDeVendas = sumariosDeVendas.ToLookup(p => p.AnoDeBalanco);
-            ILookup<int, SaldoEmEstoquePorAnoDeBalancoDTO> idsDeSumarioDeSaldoEmEstoque = saldosEmEstoque.ToLookup(e => e.AnoDeBalanco);
+            Dictionary<int, SumarioDeProducaoPorAnoDeBalancoDTO> sumariosDeProducaoPorAno = sumariosDeProducao.ToDictionary(p => p.AnoDeBalanco);
+            ILookup<int, SumarioDeVendasPorAnoDeBalancoDTO> sumariosDeVendasPorAno = sumariosDeVendas.ToLookup(p => p.AnoDeBalanco);
+            ILookup<int, SaldoEmEstoquePorAnoDeBalancoDTO> saldosEmEstoquePorAno = saldosEmEstoque.ToLookup(e => e.AnoDeBalanco);
 
             movimentosContabeis = (from m in movimentosContabeis
                                    where m.AnoDeBalanco >= itemDeComando.Periodo.DataFinal.Year
@@ -104,13 +104,13 @@ namespace Domain.ContabilidadeGerencial
 
             foreach (var movimentoContabil in movimentosContabeis)
             {
-                decimal quantidadeProduzida = idsDeSumarioDeProducao.ContainsKey(movimentoContabil.AnoDeBalanco) ? idsDeSumarioDeProducao[movimentoContabil.AnoDeBalanco].Quantidade : 0.0m;
+                decimal quantidadeProduzida = sumariosDeProducaoPorAno.ContainsKey(movimentoContabil.AnoDeBalanco) ? sumariosDeProducaoPorAno[movimentoContabil.AnoDeBalanco].Quantidade : 0.0m;
                 decimal porcentagemDaProducao = movimentosContabeis.Count() == 1 ? 1.0m : quantidadeProduzida / sumariosDeProducaoTotal;
                 decimal valorTotalDoAjuste = decimal.Round(valorEmCusto * porcentagemDaProducao, 2);
                 if (valorTotalDoAjuste == 0) continue;
 
-                decimal quantidadeVendida = idsDeSumarioDeVendas.Contains(movimentoContabil.AnoDeBalanco) ? idsDeSumarioDeVendas[movimentoContabil.AnoDeBalanco].Sum(v => v.Quantidade) : 0.0m;
-                decimal valorEmEstoque = idsDeSumarioDeSaldoEmEstoque.Contains(movimentoContabil.AnoDeBalanco) ? idsDeSumarioDeSaldoEmEstoque[movimentoContabil.AnoDeBalanco].Sum(e => e.Saldo) : 0.0m;
+                decimal quantidadeVendida = sumariosDeVendasPorAno.Contains(movimentoContabil.AnoDeBalanco) ? sumariosDeVendasPorAno[movimentoContabil.AnoDeBalanco].Sum(v => v.Quantidade) : 0.0m;
+                decimal valorEmEstoque = saldosEmEstoquePorAno.Contains(movimentoContabil.AnoDeBalanco) ? saldosEmEstoquePorAno[movimentoContabil.AnoDeBalanco].Sum(e => e.Saldo) : 0.0m;
                 decimal totalDeSaldos = quantidadeVendida + valorEmEstoque;
                 if (totalDeSaldos == 0) continue;
 
@@ -119,10 +119,10 @@ namespace Domain.ContabilidadeGerencial
                 decimal valorDoAjusteDeCmv = quantidadeVendida == 0 ? 0.0m : decimal.Round(valorTotalDoAjuste * (quantidadeVendida / totalDeSaldos), 2);
                 if (valorDoAjusteDeCmv != 0)
                 {
-                    List<SumarioDeVendasPorAnoDeBalancoDTO> vendas = idsDeSumarioDeVendas[movimentoContabil.AnoDeBalanco].ToList();
-                    LancamentoContabilBO lancamentoDeajusteDeCmv = ativacao.ContabilizaAjusteDeCmv(valorDoAjusteDeCmv, vendas, dataReferencia);
+                    List<SumarioDeVendasPorAnoDeBalancoDTO> vendas = sumariosDeVendasPorAno[movimentoContabil.AnoDeBalanco].ToList();
+                    LancamentoContabilBO lancamentoDeAjusteDeCmv = ativacao.ContabilizaAjusteDeCmv(valorDoAjusteDeCmv, vendas, dataReferencia);
 
-                    Repositorio.LancamentosContabeis.Salva(lancamentoDeajusteDeCmv);
+                    Repositorio.LancamentosContabeis.Salva(lancamentoDeAjusteDeCmv);
                 }
 
                 if (valorEmEstoque != 0)
@@ -130,7 +130,7 @@ namespace Domain.ContabilidadeGerencial
                     decimal valorAAjustarNoEstoque = valorTotalDoAjuste - valorDoAjusteDeCmv;
                     List<decimal> valoresDeAjustePorContaDeEstoque = new List<decimal>();
 
-                    List<SaldoEmEstoquePorAnoDeBalancoDTO> saldosEmEstoqueDoAno = idsDeSumarioDeSaldoEmEstoque[movimentoContabil.AnoDeBalanco].ToList();
+                    List<SaldoEmEstoquePorAnoDeBalancoDTO> saldosEmEstoqueDoAno = saldosEmEstoquePorAno[movimentoContabil.AnoDeBalanco].ToList();
 
                     foreach (var saldoEmEstoqueDoAno in saldosEmEstoqueDoAno)
                     {
@@ -143,8 +143,8 @@ namespace Domain.ContabilidadeGerencial
                     if (ultimoAjuste != 0)
                         valoresDeAjustePorContaDeEstoque[valoresDeAjustePorContaDeEstoque.Count - 1] += ultimoAjuste;
 
-                    LancamentoContabilBO lancamentoDeajusteDeEstoque = ativacao.ContabilizaAjusteFinanceiroDeEstoque(saldosEmEstoqueDoAno, valoresDeAjustePorContaDeEstoque, dataReferencia);
-                    Repositorio.LancamentosContabeis.Salva(lancamentoDeajusteDeEstoque);
+                    LancamentoContabilBO lancamentoDeAjusteDeEstoque = ativacao.ContabilizaAjusteFinanceiroDeEstoque(saldosEmEstoqueDoAno, valoresDeAjustePorContaDeEstoque, dataReferencia);
+                    Repositorio.LancamentosContabeis.Salva(lancamentoDeAjusteDeEstoque);
 
                     for (int i = 0; i < saldosEmEstoqueDoAno.Count; i++)
                     {
