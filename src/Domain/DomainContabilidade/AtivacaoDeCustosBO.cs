@@ -115,8 +115,8 @@ namespace Domain.ContabilidadeGerencial
                 LancamentoContabilBO.Partida partida = new LancamentoContabilBO.Partida
                 {
                     IdContaContabil = custo.IdContaContabil,
-                    ValorDebito = custo.Valor < 0 ? -custo.Valor : (decimal?)null,
-                    ValorCredito = custo.Valor > 0 ? custo.Valor : (decimal?)null
+                    ValorDebito = custo.Valor < 0 ? -custo.Valor : null,
+                    ValorCredito = custo.Valor > 0 ? custo.Valor : null
                 };
 
                 lancamento.AdicionaPartida(partida);
@@ -167,8 +167,8 @@ namespace Domain.ContabilidadeGerencial
             var partida = new LancamentoContabilBO.Partida
             {
                 IdContaContabil = Cultura.IdContaCulturasEmFormacao.Value,
-                ValorDebito = valor < 0 ? -valor : (decimal?)null,
-                ValorCredito = valor > 0 ? valor : (decimal?)null,
+                ValorDebito = valor < 0 ? -valor : null,
+                ValorCredito = valor > 0 ? valor : null,
             };
             lancamento.AdicionaPartida(partida);
 
@@ -181,8 +181,8 @@ namespace Domain.ContabilidadeGerencial
                 {
                     IdContaContabil = Cultura.IdContaCmv.Value,
                     IdUnidadeDeNegocios = venda.IdUnidadeDeNegocio,
-                    ValorDebito = valor > 0 ? valorDaVenda : (decimal?)null,
-                    ValorCredito = valor < 0 ? valorDaVenda : (decimal?)null,
+                    ValorDebito = valor > 0 ? valorDaVenda : null,
+                    ValorCredito = valor < 0 ? valorDaVenda : null,
                 };
 
                 lancamento.AdicionaPartida(partida);
@@ -213,8 +213,8 @@ namespace Domain.ContabilidadeGerencial
             var partida = new LancamentoContabilBO.Partida
             {
                 IdContaContabil = Cultura.IdContaCulturasEmFormacao.Value,
-                ValorDebito = valor < 0 ? -valor : (decimal?)null,
-                ValorCredito = valor > 0 ? valor : (decimal?)null,
+                ValorDebito = valor < 0 ? -valor : null,
+                ValorCredito = valor > 0 ? valor : null,
             };
             lancamento.AdicionaPartida(partida);
 
@@ -226,8 +226,8 @@ namespace Domain.ContabilidadeGerencial
                 partida = new LancamentoContabilBO.Partida
                 {
                     IdContaContabil = saldo.IdContaContabil,
-                    ValorDebito = valorAjuste > 0 ? valorAjuste : (decimal?)null,
-                    ValorCredito = valorAjuste < 0 ? -valorAjuste : (decimal?)null,
+                    ValorDebito = valorAjuste > 0 ? valorAjuste : null,
+                    ValorCredito = valorAjuste < 0 ? -valorAjuste : null,
                 };
 
                 lancamento.AdicionaPartida(partida);

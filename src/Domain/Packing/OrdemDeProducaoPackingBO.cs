@@ -182,7 +182,7 @@ namespace Domain.Packing
                     Natureza = "SAIDA",
                     NumeroDeVolumes = item.Quantidade,
                     NumeroDocumento = $"Ordem de Produção {Id}",
-                    Origem = $"Embalamento de caixas packing",
+                    Origem = "Embalamento de caixas packing",
                     Quantidade = quantidade,
                     Repositorio = repositorio,
                 };
